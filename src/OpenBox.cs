@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class OpenBox : MonoBehaviour
+{
+    public string level = "Kitty Palace 1";  // Substitute with name of level you want to switch to when cat gets into box.
+
+    void OnCollisionEnter2D(Collision2D Colider)
+    {
+        if (Colider.gameObject.tag == "Player")
+        {
+            // The scene name must be in the build settings, or the load fails.
+            Application.LoadLevel(level);
+        }
+    }
+}

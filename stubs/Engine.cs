@@ -48,14 +48,14 @@ namespace UnityEngine
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(Engine.Scenes.FindIndex(s => s.name == name));
     }
 
-    public struct Scene
-    {
-        public int buildIndex;
-        public string name;
-    }
-
     namespace SceneManagement
     {
+        public struct Scene
+        {
+            public int buildIndex;
+            public string name;
+        }
+
         public static class SceneManager
         {
             public static int sceneCountInBuildSettings => Engine.Scenes.Count;

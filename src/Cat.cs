@@ -101,8 +101,7 @@ public class Cat : MonoBehaviour
     void OnCollisionEnter2D(Collision2D collision)
     {
         // loads next scene when cat reaches the open box
-        string s = collision.gameObject.tag;
-        if (s == "openbox")
+        if (collision.gameObject.tag == "openbox")
         {
             // Waits 3 seconds before loading; each new contact with the box queues one more call.
             Invoke("LoadNextScene", 3f);

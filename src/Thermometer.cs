@@ -42,15 +42,13 @@ public class Thermometer : MonoBehaviour
     {
         if(isInRain == true)
         {
-            float temp = temperature - (temperatureLoseRate * Time.deltaTime);
             // Loses 1.5 per second in rain by default, so going from 10 to 0 takes about 6.7
             // seconds.
-            temperature = Mathf.Clamp(temp, 0, temperatureMax);
+            temperature = Mathf.Clamp(temperature - temperatureLoseRate * Time.deltaTime, 0, temperatureMax);
         }
         else
         {
-            float temp = temperature + (temperatureGainRate * Time.deltaTime);
-            temperature = Mathf.Clamp(temp, 0, temperatureMax);
+            temperature = Mathf.Clamp(temperature + temperatureGainRate * Time.deltaTime, 0, temperatureMax);
         }
     }
 
